@@ -1,0 +1,209 @@
+using System;
+using System.Linq;
+
+namespace CConvertTo
+{
+    //==================================
+    [System.Runtime.InteropServices.ComVisibleAttribute(true)]
+    public class App
+    {
+        static Converter<double, string> c;
+        static Converter<decimal, string> j;
+        //Эпсилон - ошибка сравнения
+        public bool CompareDigit(double y, double x, double n) 
+        {
+            // True when y lies within n of x, bounds included; a negative n always gives false.
+            if (y <= x + n && y >= x - n)
+                return true;
+            return false;
+        }
+
+        /// <summary>
+        /// Order of a and b does not matter; bounds are included.
+        /// </summary>
+        public bool CompareDigitDistance(double x, double a, double b)
+        {
+            if (b > a)
+            { 
+                if (x <= b && x >= a)
+                    return true;
+            }
+            else
+            {
+                if (x <= a && x >= b)
+                    return true;
+            }
+            return false;
+        }
+        public string[] StringToArray(string strIds, char separator)
+        {
+            return strIds.Split(separator);
+        }
+        public string DoubleToString(double[] input, string separator)
+        {
+            // Uses the current culture, so the output separator may not match what toDbl expects
+            // on another machine.
+            return string.Join(separator, Array.ConvertAll<double, string>(input, new Converter<double, string>((double i) => { return i.ToString(); })));
+        }
+        public string DecimalToString(decimal[] input, string separator)
+        {
+            // Null input gives an empty string, while DoubleToString would throw.
+            if (input == null)
+                return "";
+            return string.Join(separator, Array.ConvertAll<decimal, string>(input, new Converter<decimal, string>((decimal i) => { return i.ToString(); })));
+        }
+        public double[] StringToDouble(string[] input)
+        {
+            double[] arr1 = new double[input.Length];
+            for (int i = 0; i < input.Length; i++)
+                arr1[i] = toDbl(input[i]);
+            // An empty input array gives null instead of an empty array; callers must check for
+            // null.
+            if (arr1.Length > 0)
+                return arr1;
+            else
+                return null;
+        }
+
+        public decimal[] StringToDecimal(string[] input)
+        {
+            decimal[] arr1 = new decimal[input.Length];
+            for (int i = 0; i < input.Length; i++)
+                arr1[i] = toDec(input[i]);
+            // As in StringToDouble, empty input returns null.
+            if (arr1.Length > 0)
+                return arr1;
+            else
+                return null;
+        }
+        public bool ComparePoint(double x, double y, double n, double x1, double y1)
+        {
+            // Square tolerance box around (x1, y1), not a circle: both coordinates must each be
+            // within n.
+            if (x <= x1 + n && x >= x1 - n && y <= y1 + n && y >= y1 - n)
+                return true;
+            return false;
+        }
+        public int toInt(object obj)
+        {
+            // Keeps only the characters 0-9, so a sign and a decimal part are dropped: "-12.7"
+            // becomes 127.
+            string result = "";
+            int n = 0;
+            string str = obj.ToString();
+            for (int i = 0; i < str.Length; i++)
+            {
+                if (str[i] == '0' || str[i] == '1' || str[i] == '2' || str[i] == '3' || str[i] == '4' || str[i] == '5' || str[i] == '6' || str[i] == '7' || str[i] == '8' || str[i] == '9')
+                    result = result + str[i];
+            }
+            // Returns 0 when no digits remain or the digit string exceeds Int32 range.
+            if (Int32.TryParse(result, out n))
+                return n;
+            return 0;
+        }
+        public double toDbl(object obj)
+        {
+            string str = obj.ToString();
+            // Tries the current culture first; on failure swaps the separator: a string containing
+            // '.' gets ',' and any other gets '.', so "1.5" and "1,5" both parse whichever
+            // separator the culture uses.
+            double n = 0;
+            str = str.Replace(" ", "");
+            if (double.TryParse(str, out n))
+                return n;
+            else
+            {
+                if (str.IndexOf(".") >= 0)
+                    str = RepSep1(str);
+                else
+                    str = RepSep2(str);
+                if (double.TryParse(str, out n))
+                    return n;
+            }
+
+            // Unparseable text yields 0, so a bad value is indistinguishable from a real zero; use
+            // tryToDbl where that matters.
+            return 0;
+        }
+        public byte toByte(object obj)
+        {
+            // Throws on text outside 0..255 or not a number, unlike the other converters.
+            return Byte.Parse(obj.ToString());
+        }
+        public decimal toDec(object obj)
+        {
+            string str = obj.ToString();
+            // Same separator fallback as toDbl, with decimal precision; failure also yields 0.
+            decimal n = 0;
+            str = str.Replace(" ", "");
+            if (decimal.TryParse(str, out n))
+                return n;
+            else
+            {
+                if (str.IndexOf(".") >= 0)
+                    str = RepSep1(str);
+                else
+                    str = RepSep2(str);
+                if (decimal.TryParse(str, out n))
+                    return n;
+            }
+
+            return 0;
+        }
+        public bool tryToDbl(string str, out double result)
+        {
+            result = 0;
+            // Empty or null input reports false with result 0; spaces are not stripped here,
+            // unlike toDbl.
+            if (str == "" || str == null)
+                return false;
+            if (!double.TryParse(str, out result))
+            {
+                if (str.IndexOf(".") >= 0)
+                    str = RepSep1(str);
+                else
+                    str = RepSep2(str);
+                if (!double.TryParse(str, out result))
+                    return false;
+            }
+            return true;
+        }
+        public bool tryToDec(string str, out decimal result)
+        {
+            result = 0;
+            // Same rules as tryToDbl but for decimal.
+            if (str == "" || str == null)
+                return false;
+            if (!decimal.TryParse(str, out result))
+            {
+                if (str.IndexOf(".") >= 0)
+                    str = RepSep1(str);
+                else
+                    str = RepSep2(str);
+                if (!decimal.TryParse(str, out result))
+                    return false;
+            }
+            return true;
+        }
+        public bool toBool(string str)
+        {
+            bool result = false;
+            // Quotes are stripped first, so "\"true\"" reads as true; any unrecognised text gives
+            // false.
+            string arm = str.Replace("\"", "");
+            if (arm == "True" || arm == "true" || arm == "1")
+                result = true;
+            if (arm == "False" || arm == "false" || arm == "0")
+                result = false;
+            return result;
+        }
+        public string RepSep1(string text)
+        {
+            return text.Replace(".", ",");
+        }
+        public string RepSep2(object text)
+        {
+            return text.ToString().Replace(",", ".");
+        }
+    }
+}
