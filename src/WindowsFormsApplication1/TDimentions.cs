@@ -2,7 +2,7 @@ namespace WindowsFormsApplication1
 {
     public class TDimentions
     {
-        public string CurrentDimDischarge, CurrentDimPressure;
+        public string CurrentDimDischarge = "л/с", CurrentDimPressure = "м.вод.ст";
         public string[] Discharge = new string[] {"л/с", "л/ч", "м3/с", "м3/ч" };
         public string Discharge_KilloPerSec = "л/с", Discharge_KilloPerHour = "л/ч", 
             Discharge_Metre3PerSec = "м3/с", Discharge_Metre3PerHour = "м3/ч";
