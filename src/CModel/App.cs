@@ -156,8 +156,6 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public object GetElement()
         {
-            // Links has no heater entries, so for any element added after a heater the global
-            // index is ahead of the Links position.
             return Links[_link_index];
         }
 
@@ -707,11 +705,11 @@ namespace CModel
                     {
                         TPipeSurface t = Pipe[m].install as TPipeSurface;
                         double l1 = (t.laSkinA + t.laSkinB * T / 2) * t.isolCondition;
-                        Pipe[m].qh = Math.PI * (T - t.tAir) / (Math.Log(du + 2 * t.th) / (2 * du * l1) + 1 / (15 * (du + 2 * t.th)));
+                        Pipe[m].qh = Math.PI * (T - t.tAir) / (Math.Log((du + 2 * t.th) / du) / (2 * l1) + 1 / (15 * (du + 2 * t.th)));
 
                         if (HeatFormula == 2)
                         {
-                            double R = Math.PI / (Math.Log(du + 2 * t.th) / (2 * du * l1) + 1 / (15 * (du + 2 * t.th)));
+                            double R = Math.PI / (Math.Log((du + 2 * t.th) / du) / (2 * l1) + 1 / (15 * (du + 2 * t.th)));
                             return t.tAir + (T - t.tAir) * Math.Pow(Math.E, -R * Math.PI * Pipe[m].dv * Pipe[m].L / (x * C));
                         }
                     }
@@ -1102,10 +1100,11 @@ namespace CModel
         public void AddHeater(double dn, double dt, double th, int n)
         {
             // A heater takes two global link slots with type codes 7 and -7, but only one set of
-            // heater data. Both slots point to the same index iHeater, and nothing is added to
-            // Links for either slot.
+            // heater data. Both slots point to the same index iHeater, and both Links entries
+            // are the Heater object.
             iElement.Add(iHeater); idElement.Add(7); //Первая часть нагревателя - ТРУБЫ вход
             iElement.Add(iHeater); idElement.Add(-7);//Вторая часть нагревателя - ТРУБЫ выход
+            Links.Add(Heater); Links.Add(Heater);
             // The counter is advanced once after both slots have been added, so the two parts
             // share one index into the Heater lists.
             iHeater++;
@@ -1152,21 +1151,38 @@ namespace CModel
                     break;
                 case 8:
                 case 9:
+                case 12:
                     AV.RemoveAt(m);
                     iAV--;
+                    break;
+                case 11:
+                    AVUser.RemoveAt(m);
+                    iAVUser--;
+                    break;
+                case 0:
+                    LinkUnknown.RemoveAt(m);
+                    iLinkUnknown--;
                     break;
             }
             // The typed-list entry is removed first using m, which was read from iElement before
             // this shift.
             iElement.RemoveAt(_link_index);
             idElement.RemoveAt(_link_index);
-            // After removing one entry, every later entry of the same type moves down one slot in
-            // its typed list, so its stored slot index is decremented. For example, pipes at slots
-            // 2 and 3 become slots 1 and 2 when slot 1 is removed. Entries of other types keep
+            // After removing one entry, every later entry of the same typed list moves down one
+            // slot in it, so its stored slot index is decremented. For example, pipes at slots
+            // 2 and 3 become slots 1 and 2 when slot 1 is removed. Entries of other lists keep
             // their slots.
             for (int i = _link_index; i < idElement.Count; i++)
-                if (idElement[i] == TYPE_ELEMENT)
+                if (TypedList(idElement[i]) == TypedList(TYPE_ELEMENT))
                     iElement[i] = iElement[i] - 1;
+        }
+
+        // Types 5 and 10 share LinkSimple, and 8, 9 and 12 share AV.
+        private int TypedList(int type)
+        {
+            if (type == 10) return 5;
+            if (type == 9 || type == 12) return 8;
+            return type;
         }
 
         [System.Runtime.InteropServices.ComVisible(true)]
@@ -1403,7 +1419,7 @@ namespace CModel
                             if (formula == 6 && Re(x) >= 2000 && Re(x) <= 4000)
                                 w0 = pow(abs(w0), 1 / 2.333);
 
-                            if (formula == 1 || formula == 3 || formula == 4 || formula == 10)
+                            if (formula == 1 || formula == 3 || formula == 4 || formula == 8 || formula == 10 || formula == 13)
                                 w0 = Xv(w0);
 
                             if (formula == 2)
@@ -1421,8 +1437,8 @@ namespace CModel
                         if (method == 2 || (method == 3 && iter > 1))
                         {
                             // Newton step: the residual is divided by the derivative f at the
-                            // current x. When f returns 0, as it does for formulas 5 and 8 or for
-                            // x = 0, the step is infinite or NaN.
+                            // current x. When f returns 0, as it does for x = 0, the step is
+                            // infinite or NaN.
                             w.Add((y - Y(x)) / f(x));
                             x = x + w[w.Count - 1];
                             u.Add(y - Y(x));
@@ -1561,7 +1577,7 @@ namespace CModel
                     }
                     else
                     {
-                        double c = a1 / a2;
+                        double c = a1 / (2 * a2);
                         double d = c * c - (a0 - y) / a2;
                         // Quadratic pump curve without a cubic term; the root is picked by the
                         // signs of d and c. In pressure units the flow is in m³/h and is converted
@@ -1714,7 +1730,7 @@ namespace CModel
                         return (2 * S(x) + y * v) * v * V(1);
 
                     case 5:
-                        return 0;
+                        return 2 * S(x) * v * V(1);
 
                     case 6:
                         dv *= 100;
@@ -1754,7 +1770,7 @@ namespace CModel
                         return r;
 
                     case 8:
-                        return 0;
+                        return 2 * S(x) * v * V(1);
 
                     case 9:
                         return 1.8518518518518516 * S(0) * Math.Pow(v, 0.8518518518518516) * V(1);
@@ -1898,6 +1914,11 @@ namespace CModel
             // derives from TNodeModelBase.
             if (P <= (Nodes[Node] as TNodeModelBase).Pmin)
                 return 0;
+            if (Nodes[Node] is TNodeModelQuad)
+            {
+                TNodeModelQuad e = Nodes[Node] as TNodeModelQuad;
+                return e.Qt * Math.Pow(Math.Abs((P - e.Pmin) / (e.Pt - e.Pmin)), 0.5);
+            }
             if (Nodes[Node] is TNodeModelBuilding)
             {
                 TNodeModelBuilding e = Nodes[Node] as TNodeModelBuilding;
@@ -1907,12 +1928,7 @@ namespace CModel
                 if (e.Pt < P) return 0.005 * e.Qt * (Math.Abs(P) - e.Pt) + e.Qt;
                 if (P <= e.Pt) return e.Qt * Math.Pow(Math.Abs((P - e.Pmin) / (e.Pt - e.Pmin)), 0.5);
             }
-            if (Nodes[Node] is TNodeModelQuad)
-            {
-                TNodeModelQuad e = Nodes[Node] as TNodeModelQuad;
-                return e.Qt * Math.Pow(Math.Abs((P - e.Pmin) / (e.Pt - e.Pmin)), 0.5);
-            }
-            else if (Nodes[Node] is TNodeModelOutlet)
+            if (Nodes[Node] is TNodeModelOutlet)
             {
                 TNodeModelOutlet e = Nodes[Node] as TNodeModelOutlet;
                 return e.K * Math.Sqrt(Math.Abs(P - e.Pmin));
@@ -1925,6 +1941,11 @@ namespace CModel
         {
             if (P > (Nodes[Node] as TNodeModelBase).Pmin)
             {
+                if (Nodes[Node] is TNodeModelQuad)
+                {
+                    TNodeModelQuad e = Nodes[Node] as TNodeModelQuad;
+                    return e.Qt / (2 * Math.Pow(Math.Abs((P - e.Pmin) / (e.Pt - e.Pmin)), 0.5) * (e.Pt - e.Pmin));
+                }
                 if (Nodes[Node] is TNodeModelBuilding)
                 {
                     TNodeModelBuilding e = Nodes[Node] as TNodeModelBuilding;
@@ -1937,11 +1958,6 @@ namespace CModel
                 {
                     TNodeModelOutlet e = Nodes[Node] as TNodeModelOutlet;
                     return e.K / (2 * Math.Sqrt(Math.Abs(P - e.Pmin)));
-                }
-                if (Nodes[Node] is TNodeModelQuad)
-                {
-                    TNodeModelQuad e = Nodes[Node] as TNodeModelQuad;
-                    return e.Qt / (2 * Math.Pow(Math.Abs((P - e.Pmin) / (e.Pt - e.Pmin)), 0.5) * (e.Pt - e.Pmin));
                 }
             }
             return 0;
