@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 
 namespace CConvertTo
 {
@@ -86,14 +87,16 @@ namespace CConvertTo
         }
         public int toInt(object obj)
         {
-            // Keeps only the characters 0-9, so a sign and a decimal part are dropped: "-12.7"
-            // becomes 127.
+            // Keeps a leading minus and the characters 0-9 up to a decimal separator, so "-12.7"
+            // becomes -12.
             string result = "";
             int n = 0;
             string str = obj.ToString();
             for (int i = 0; i < str.Length; i++)
             {
-                if (str[i] == '0' || str[i] == '1' || str[i] == '2' || str[i] == '3' || str[i] == '4' || str[i] == '5' || str[i] == '6' || str[i] == '7' || str[i] == '8' || str[i] == '9')
+                if (str[i] == '.' || str[i] == ',')
+                    break;
+                if ((str[i] == '-' && result == "") || str[i] == '0' || str[i] == '1' || str[i] == '2' || str[i] == '3' || str[i] == '4' || str[i] == '5' || str[i] == '6' || str[i] == '7' || str[i] == '8' || str[i] == '9')
                     result = result + str[i];
             }
             // Returns 0 when no digits remain or the digit string exceeds Int32 range.
@@ -106,10 +109,10 @@ namespace CConvertTo
             string str = obj.ToString();
             // Tries the current culture first; on failure swaps the separator: a string containing
             // '.' gets ',' and any other gets '.', so "1.5" and "1,5" both parse whichever
-            // separator the culture uses.
+            // separator the culture uses. A culture's digit group of '.' or ',' is not read.
             double n = 0;
             str = str.Replace(" ", "");
-            if (double.TryParse(str, out n))
+            if (double.TryParse(str, NumberStyle(NumberStyles.Float | NumberStyles.AllowThousands), null, out n))
                 return n;
             else
             {
@@ -117,7 +120,7 @@ namespace CConvertTo
                     str = RepSep1(str);
                 else
                     str = RepSep2(str);
-                if (double.TryParse(str, out n))
+                if (double.TryParse(str, NumberStyle(NumberStyles.Float | NumberStyles.AllowThousands), null, out n))
                     return n;
             }
 
@@ -136,7 +139,7 @@ namespace CConvertTo
             // Same separator fallback as toDbl, with decimal precision; failure also yields 0.
             decimal n = 0;
             str = str.Replace(" ", "");
-            if (decimal.TryParse(str, out n))
+            if (decimal.TryParse(str, NumberStyle(NumberStyles.Number), null, out n))
                 return n;
             else
             {
@@ -144,7 +147,7 @@ namespace CConvertTo
                     str = RepSep1(str);
                 else
                     str = RepSep2(str);
-                if (decimal.TryParse(str, out n))
+                if (decimal.TryParse(str, NumberStyle(NumberStyles.Number), null, out n))
                     return n;
             }
 
@@ -157,13 +160,13 @@ namespace CConvertTo
             // unlike toDbl.
             if (str == "" || str == null)
                 return false;
-            if (!double.TryParse(str, out result))
+            if (!double.TryParse(str, NumberStyle(NumberStyles.Float | NumberStyles.AllowThousands), null, out result))
             {
                 if (str.IndexOf(".") >= 0)
                     str = RepSep1(str);
                 else
                     str = RepSep2(str);
-                if (!double.TryParse(str, out result))
+                if (!double.TryParse(str, NumberStyle(NumberStyles.Float | NumberStyles.AllowThousands), null, out result))
                     return false;
             }
             return true;
@@ -174,13 +177,13 @@ namespace CConvertTo
             // Same rules as tryToDbl but for decimal.
             if (str == "" || str == null)
                 return false;
-            if (!decimal.TryParse(str, out result))
+            if (!decimal.TryParse(str, NumberStyle(NumberStyles.Number), null, out result))
             {
                 if (str.IndexOf(".") >= 0)
                     str = RepSep1(str);
                 else
                     str = RepSep2(str);
-                if (!decimal.TryParse(str, out result))
+                if (!decimal.TryParse(str, NumberStyle(NumberStyles.Number), null, out result))
                     return false;
             }
             return true;
@@ -196,6 +199,12 @@ namespace CConvertTo
             if (arm == "False" || arm == "false" || arm == "0")
                 result = false;
             return result;
+        }
+        // Digit groups are read only where their separator cannot be taken for the decimal one.
+        private NumberStyles NumberStyle(NumberStyles style)
+        {
+            string group = NumberFormatInfo.CurrentInfo.NumberGroupSeparator;
+            return group == "," || group == "." ? style & ~NumberStyles.AllowThousands : style;
         }
         public string RepSep1(string text)
         {

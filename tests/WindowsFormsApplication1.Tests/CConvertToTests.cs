@@ -28,6 +28,13 @@ public class CConvertToTests
         Assert.Equal(0m, convert.toDec("полтора"));
         Assert.Equal("1,5", convert.RepSep1("1.5"));
         Assert.Equal("1.5", convert.RepSep2("1,5"));
+
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+        double d;
+        Assert.Equal(1.5, convert.toDbl("1,5"));
+        Assert.Equal(1.5m, convert.toDec("1,5"));
+        Assert.True(convert.tryToDbl("1,5", out d));
+        Assert.Equal(1.5, d);
     }
 
     [Fact]
@@ -48,7 +55,8 @@ public class CConvertToTests
     [Fact]
     public void IntegersAndFlags()
     {
-        Assert.Equal(127, convert.toInt("-12.7"));
+        Assert.Equal(-12, convert.toInt("-12.7"));
+        Assert.Equal(12, convert.toInt(12.7));
         Assert.True(convert.toBool("true"));
         Assert.True(convert.toBool("\"True\""));
         Assert.True(convert.toBool("1"));
