@@ -535,9 +535,10 @@ namespace CModel
             t.laSoil = laSoil;
             t.tSoil = tSoil;
 
-            // The distance between the pipe axes is a quadratic in the pipe diameter in metres.
-            // For dv = 0.1 this gives about 166.6, so it is not in metres like the other lengths.
-            t.axleSpacing = 2.1986 * Pipe[m].dv * Pipe[m].dv - 7.6094 * Pipe[m].dv + 167.34;
+            // The distance between the pipe axes, in millimetres, is a quadratic in the pipe
+            // diameter in metres. It is stored in metres like the other lengths: about 0.1666 for
+            // dv = 0.1.
+            t.axleSpacing = (2.1986 * Pipe[m].dv * Pipe[m].dv - 7.6094 * Pipe[m].dv + 167.34) / 1000;
             t.isolCondition = isolCondition;
             Pipe[m].install = t;
         }
@@ -1417,7 +1418,7 @@ namespace CModel
                                 w0 = sqrt(abs(w0)) * sign(y);
 
                             if (formula == 6 && Re(x) >= 2000 && Re(x) <= 4000)
-                                w0 = pow(abs(w0), 1 / 2.333);
+                                w0 = pow(abs(w0), 1 / 2.333) * sign(y);
 
                             if (formula == 1 || formula == 3 || formula == 4 || formula == 8 || formula == 10 || formula == 13)
                                 w0 = Xv(w0);
@@ -1716,8 +1717,8 @@ namespace CModel
                                 y = 0.00347 * x / Math.Pow(dv, 5.3);
                             if (y == 0)
                                 y = 0.00347 * x / Math.Pow(dv, 5.3);
-                            y = y * L / ro;
                         }
+                        y = y * L / ro;
                         return y;
 
                     case 3:

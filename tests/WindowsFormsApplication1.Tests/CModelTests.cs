@@ -61,6 +61,9 @@ public class CModelTests
                 model.SetFormula(formula);
                 AssertRoundTrip(5);
             }
+        model.SetMethod(1);
+        model.SetFormula(6);
+        AssertRoundTrip(-0.3);
         model.Units = App.TUnits.Pressure;
         AssertRoundTrip(5);
     }
@@ -132,6 +135,11 @@ public class CModelTests
         double fn = model.fn(5, 20, 10), fk = model.fk(5, 20, 10);
         Assert.False(double.IsInfinity(fn) || double.IsNaN(fn));
         Assert.Equal(-fn, fk, 12);
+
+        model.SetFormula(2);
+        model.AddPipe(1, 100, 100, 1);
+        model.Link = 2;
+        Assert.Equal((model.Y(5.00001) - model.Y(4.99999)) / 0.00002, model.f(5), 6);
     }
 
     [Fact]
@@ -153,6 +161,7 @@ public class CModelTests
         model.Link = 3;
         double surface = model.Tk(10);
         Assert.Equal(55.5, model.Pipe[3].qh, 1);
+        Assert.Equal(38.68, model.Pipe[2].qh, 2);
         model.Link = 4;
         Assert.Equal(90 - 50 * 1000 / (10 * 3600.0), model.Tk(10), 9);
         model.Link = 5;
