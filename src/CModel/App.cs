@@ -1164,6 +1164,20 @@ namespace CModel
                     LinkUnknown.RemoveAt(m);
                     iLinkUnknown--;
                     break;
+                case 7:
+                case -7:
+                    // A heater's two parts share one set of data, so the slot of its other part,
+                    // just after the first part or just before the second, goes with it.
+                    Heater.dn.RemoveAt(m);
+                    Heater.dt.RemoveAt(m);
+                    Heater.th.RemoveAt(m);
+                    Heater.n.RemoveAt(m);
+                    iHeater--;
+                    if (TYPE_ELEMENT == -7) _link_index--;
+                    Links.RemoveAt(_link_index);
+                    iElement.RemoveAt(_link_index);
+                    idElement.RemoveAt(_link_index);
+                    break;
             }
             // The typed-list entry is removed first using m, which was read from iElement before
             // this shift.
@@ -1178,10 +1192,11 @@ namespace CModel
                     iElement[i] = iElement[i] - 1;
         }
 
-        // Types 5 and 10 share LinkSimple, and 8, 9 and 12 share AV.
+        // Types 5 and 10 share LinkSimple, 8, 9 and 12 share AV, and 7 and -7 the Heater lists.
         private int TypedList(int type)
         {
             if (type == 10) return 5;
+            if (type == -7) return 7;
             if (type == 9 || type == 12) return 8;
             return type;
         }

@@ -272,6 +272,26 @@ public class CModelTests
             Assert.Same(model.Links[i], model.GetElement());
         }
 
+        // Removing a heater's second part takes the whole heater; the next heater keeps its data.
+        model.AddHeater(200, 20, 2, 10);
+        model.AddHeater(300, 30, 3, 20);
+        model.AddLink1(11);
+        double[] kept = new double[3];
+        for (int i = 0; i < 3; i++)
+        {
+            model.Link = 6 + i;
+            kept[i] = model.S(0);
+        }
+        model.Link = 5;
+        model.Remove();
+        Assert.Equal(7, model.Count);
+        Assert.Equal(1, model.Heater.Count);
+        for (int i = 0; i < 3; i++)
+        {
+            model.Link = 4 + i;
+            Assert.Equal(kept[i], model.S(0));
+        }
+
         model.Clear();
         Assert.Equal(0, model.Count);
         model.AddLink1(10);
