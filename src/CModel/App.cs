@@ -109,7 +109,7 @@ namespace CModel
         {
             get
             {
-                if (TYPE_ELEMENT == 3 || TYPE_ELEMENT == 4)
+                if (TYPE_ELEMENT == TType.Pump || TYPE_ELEMENT == TType.Comp)
                     return true;
                 else
                     return false;
@@ -122,7 +122,7 @@ namespace CModel
         {
             get
             {
-                if (TYPE_ELEMENT == 8 || TYPE_ELEMENT == 11)
+                if (TYPE_ELEMENT == TType.AVQ || TYPE_ELEMENT == TType.AVUser)
                     return true;
                 else
                     return false;
@@ -134,7 +134,7 @@ namespace CModel
         {
             get
             {
-                if (TYPE_ELEMENT == 9)
+                if (TYPE_ELEMENT == TType.AVD)
                     return true;
                 else
                     return false;
@@ -146,7 +146,7 @@ namespace CModel
         {
             get
             {
-                if (TYPE_ELEMENT == 12)
+                if (TYPE_ELEMENT == TType.AVS)
                     return true;
                 else
                     return false;
@@ -164,7 +164,7 @@ namespace CModel
         {
             get
             {
-                if (TYPE_ELEMENT == -7)
+                if (TYPE_ELEMENT == -TType.Heater)
                     return 1;
                 else
                     return 0;
@@ -340,11 +340,11 @@ namespace CModel
         public double Re(double x)
         {
             double d = 0;
-            if (TYPE_ELEMENT == 1) d = Pipe[m].dv;
-            if (TYPE_ELEMENT == 2) d = Valve[m].Dv;
-            if (TYPE_ELEMENT == 6) d = Orifice[m].Dv;
-            if (TYPE_ELEMENT == 7) d = Heater.dn[m];
-            if (TYPE_ELEMENT == -7) d = Heater.dt[m];
+            if (TYPE_ELEMENT == TType.Pipe) d = Pipe[m].dv;
+            if (TYPE_ELEMENT == TType.Valve) d = Valve[m].Dv;
+            if (TYPE_ELEMENT == TType.Orifice) d = Orifice[m].Dv;
+            if (TYPE_ELEMENT == TType.Heater) d = Heater.dn[m];
+            if (TYPE_ELEMENT == -TType.Heater) d = Heater.dt[m];
             // Re uses the absolute flow, so it is never negative. The diameter d stays 0 for
             // element types not listed above, which gives Re = 0.
             re = V(abs(x)) * d / nu;
@@ -413,7 +413,7 @@ namespace CModel
 
         public App()
         {
-            TYPE_ELEMENT = 0;
+            TYPE_ELEMENT = TType.LinkUnknown;
             error = "";
             formula = 1;
             formulaComp = 0;
@@ -428,7 +428,7 @@ namespace CModel
             // -1 marks "no link selected". Type 0, m 0 and default fluid properties are set to
             // match water at 10 °C.
             _link_index = -1;
-            Units = 0;
+            Units = TUnits.Head;
             ro = 999.7;
             re = 0;
             nu = 0.0000013;
@@ -576,7 +576,7 @@ namespace CModel
             // one install object, and a later change to it affects both. Nothing is copied when
             // the source is not a pipe.
             Link = indexLinkSource;
-            if (TYPE_ELEMENT == 1)
+            if (TYPE_ELEMENT == TType.Pipe)
             {
                 TInstallType type = Pipe[m].InstallType;
                 object install = Pipe[m].install;
@@ -651,7 +651,7 @@ namespace CModel
         {
             switch (TYPE_ELEMENT)
             {
-                case 1:
+                case TType.Pipe:
                     double du = Pipe[m].dv;
                     Pipe[m].qh = 0;
                     if (Pipe[m].InstallType == TInstallType.unitloss)
@@ -720,7 +720,7 @@ namespace CModel
                     // 3600. The sign of x is ignored, so reverse flow cools the same way.
                     return T - Pipe[m].qh * Pipe[m].L / (abs(x) * 3600);
 
-                case 11:
+                case TType.AVUser:
                     // For type 11, the consumer temperature drop is the sum of the four loads
                     // divided by |x|·3600. Zero flow divides by zero.
                     return T - (AVUser[m].Qo + AVUser[m].Qv + AVUser[m].Qg + AVUser[m].Qt) / (abs(x) * 3600);
@@ -738,7 +738,7 @@ namespace CModel
         {
 
 
-            if (TYPE_ELEMENT == 1)
+            if (TYPE_ELEMENT == TType.Pipe)
             {
 
 
@@ -806,25 +806,25 @@ namespace CModel
                 }
 
             }
-            if (TYPE_ELEMENT == 0) return AddonDbl(x, "S");
-            if (TYPE_ELEMENT == 6) return 129600 / Math.Pow(Orifice[m].Dv / 0.001, 4);
-            if (TYPE_ELEMENT == 7)
+            if (TYPE_ELEMENT == TType.LinkUnknown) return AddonDbl(x, "S");
+            if (TYPE_ELEMENT == TType.Orifice) return 129600 / Math.Pow(Orifice[m].Dv / 0.001, 4);
+            if (TYPE_ELEMENT == TType.Heater)
             {
                 double S = (Math.PI * Math.Pow(Heater.dn[m], 2) / 4) - (Math.PI * Math.Pow(Heater.dt[m] + Heater.th[m] * 2, 2) / 4 * Heater.n[m]);
                 return 1.1 / Math.Pow(3600 * S, 2);
             }
-            if (TYPE_ELEMENT == -7)
+            if (TYPE_ELEMENT == -TType.Heater)
             {
                 double S = Math.PI * Math.Pow(Heater.dt[m], 2) / 4 * Heater.n[m];
                 return 0.53 / Math.Pow(3600 * S, 2);
             }
             // For types 5 and 10 in pressure units, the coefficient is rescaled by (3600/ro)², so
             // Y can take mass flow while s was given for volume flow in m³/h.
-            if (TYPE_ELEMENT == 5 || TYPE_ELEMENT == 10) return (Units == TUnits.Pressure) ? LinkSimple[m].s * Math.Pow((3600 / ro), 2) : LinkSimple[m].s;
-            if (TYPE_ELEMENT == 2) return Valve[m].dzeta / (2 * g);
-            if (TYPE_ELEMENT == 8 || TYPE_ELEMENT == 9 || TYPE_ELEMENT == 12) return AV[m].s;
-            if (TYPE_ELEMENT == 11) return AVUser[m].s;
-            if (TYPE_ELEMENT == 3)
+            if (TYPE_ELEMENT == TType.LinkSimple || TYPE_ELEMENT == TType.PipeL) return (Units == TUnits.Pressure) ? LinkSimple[m].s * Math.Pow((3600 / ro), 2) : LinkSimple[m].s;
+            if (TYPE_ELEMENT == TType.Valve) return Valve[m].dzeta / (2 * g);
+            if (TYPE_ELEMENT == TType.AVQ || TYPE_ELEMENT == TType.AVD || TYPE_ELEMENT == TType.AVS) return AV[m].s;
+            if (TYPE_ELEMENT == TType.AVUser) return AVUser[m].s;
+            if (TYPE_ELEMENT == TType.Pump)
             {
                 double a3 = Pump[m].a3, a2 = Pump[m].a2, a1 = Pump[m].a1;
                 // In pressure units the pump curve is evaluated in m³/h, converted from mass flow.
@@ -832,14 +832,14 @@ namespace CModel
                 if (Units == TUnits.Pressure) x = x / ro * 3600;
                 return a1 * x + a2 * x * abs(x) + a3 * x * x * x;
             }
-            if (TYPE_ELEMENT == 4) return Comp[m].a2;
+            if (TYPE_ELEMENT == TType.Comp) return Comp[m].a2;
             return 0;
         }
 
         [System.Runtime.InteropServices.ComVisible(true)]
         public void NewS(double x, double p1, double p2)
         {
-            if (TYPE_ELEMENT == 9)
+            if (TYPE_ELEMENT == TType.AVD)
             {
                 if (x > 0 && p1 > p2)
                 {
@@ -849,7 +849,7 @@ namespace CModel
                     AV[m].s = (s < AV[m].smin) ? AV[m].smin : s;
                 }
             }
-            if (TYPE_ELEMENT == 8)
+            if (TYPE_ELEMENT == TType.AVQ)
             {
                 x = abs(x);
                 if (p1 > p2)
@@ -874,12 +874,12 @@ namespace CModel
             double d = 0.1;
             switch (TYPE_ELEMENT)
             {
-                case 0:
+                case TType.LinkUnknown:
                     return AddonDbl(x, "V");
-                case 1:
+                case TType.Pipe:
                     d = Pipe[m].dv;
                     break;
-                case 2:
+                case TType.Valve:
                     d = Valve[m].Dv;
                     break;
                 default:
@@ -897,10 +897,10 @@ namespace CModel
             double d = 0.1;
             switch (TYPE_ELEMENT)
             {
-                case 1:
+                case TType.Pipe:
                     d = Pipe[m].dv;
                     break;
-                case 2:
+                case TType.Valve:
                     d = Valve[m].Dv;
                     break;
                 default:
@@ -918,11 +918,11 @@ namespace CModel
         public double Yn(double pn, double x)
         {
             double y = 0;
-            if (TYPE_ELEMENT == 5)
+            if (TYPE_ELEMENT == TType.LinkSimple)
             {
                 y = LinkSimple[m].s * x * abs(x);
             }
-            if (TYPE_ELEMENT == 4)
+            if (TYPE_ELEMENT == TType.Comp)
             {
                 double a2 = Comp[m].a2;
                 double a0 = Comp[m].a0;
@@ -942,7 +942,7 @@ namespace CModel
             double x = 0;
 
             // открытый и закрытый трубопроводы, а также акведук, гаситель и редуцир. клапан
-            if (TYPE_ELEMENT == 1 || TYPE_ELEMENT == 5 || TYPE_ELEMENT == 2 || TYPE_ELEMENT == 3)
+            if (TYPE_ELEMENT == TType.Pipe || TYPE_ELEMENT == TType.LinkSimple || TYPE_ELEMENT == TType.Valve || TYPE_ELEMENT == TType.Pump)
             {
                 double Py = 0;
                 // Formulas 7 and 11 treat the pressure drop as a difference of squares, p|p|.
@@ -957,7 +957,7 @@ namespace CModel
             }
 
             // Pk = 0 //////////////////////////////////////////////////////////////////////////////////////////
-            if (TYPE_ELEMENT == 4)
+            if (TYPE_ELEMENT == TType.Comp)
             {
                 double a2 = Comp[m].a2;
                 double a1 = Comp[m].a1;
@@ -990,7 +990,7 @@ namespace CModel
             // Each Add method appends one entry to iElement (slot in the typed list) and one to
             // idElement (type code), and appends the object itself to Links. This keeps the three
             // lists the same length, which Link and Remove rely on.
-            iElement.Add(iPipe); idElement.Add(1); iPipe++;
+            iElement.Add(iPipe); idElement.Add(TType.Pipe); iPipe++;
             // Input sizes are in millimetres and are stored in metres. The inner diameter is the
             // given diameter minus two wall thicknesses; for example dv = 110 and th = 5 give (110
             // - 10) * 0.001 = 0.1 m. The values k and ds are converted the same way.
@@ -1001,7 +1001,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddLink(double s, double H = 0)
         {
-            iElement.Add(iLinkSimple); idElement.Add(5); iLinkSimple++;
+            iElement.Add(iLinkSimple); idElement.Add(TType.LinkSimple); iLinkSimple++;
             LinkSimple.Add(new TLinkSimple() { s = s, H = H });
             Links.Add(LinkSimple[LinkSimple.Count - 1]);
         }
@@ -1009,7 +1009,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddLink1(double s)
         {
-            iElement.Add(iLinkSimple); idElement.Add(10); iLinkSimple++;
+            iElement.Add(iLinkSimple); idElement.Add(TType.PipeL); iLinkSimple++;
             LinkSimple.Add(new TLinkSimple() { s = s });
             Links.Add(LinkSimple[LinkSimple.Count - 1]);
         }
@@ -1017,7 +1017,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddValve(double Dv, double dzeta)
         {
-            iElement.Add(iValve); idElement.Add(2); iValve++;
+            iElement.Add(iValve); idElement.Add(TType.Valve); iValve++;
             Valve.Add(new TValve() { Dv = Dv * 0.001, dzeta = dzeta });
             Links.Add(Valve[Valve.Count - 1]);
         }
@@ -1025,7 +1025,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddAVQ(double smin, double x)
         {
-            iElement.Add(iAV); idElement.Add(8); iAV++;
+            iElement.Add(iAV); idElement.Add(TType.AVQ); iAV++;
             AV.Add(new TAV() { smin = smin, u = x, s = smin });
             Links.Add(AV[AV.Count - 1]);
         }
@@ -1033,7 +1033,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddAVUser(double smin, double x, double Qo, double Qv, double Qg, double Qt, double T_inside, double T_outside)
         {
-            iElement.Add(iAVUser); idElement.Add(11); iAVUser++;
+            iElement.Add(iAVUser); idElement.Add(TType.AVUser); iAVUser++;
             AVUser.Add(new TAVUser()
             {
                 smin = smin,
@@ -1052,7 +1052,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddAVD(double smin, double p)
         {
-            iElement.Add(iAV); idElement.Add(9); iAV++;
+            iElement.Add(iAV); idElement.Add(TType.AVD); iAV++;
             AV.Add(new TAV() { smin = smin, s = smin, u = p });
             Links.Add(AV[AV.Count - 1]);
         }
@@ -1060,7 +1060,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddAVS(double smin, double p)
         {
-            iElement.Add(iAV); idElement.Add(12); iAV++;
+            iElement.Add(iAV); idElement.Add(TType.AVS); iAV++;
             AV.Add(new TAV() { smin = smin, s = smin, u = p });
             Links.Add(AV[AV.Count - 1]);
         }
@@ -1068,7 +1068,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddOrifice(double Dv)
         {
-            iElement.Add(iOrifice); idElement.Add(6); iOrifice++;
+            iElement.Add(iOrifice); idElement.Add(TType.Orifice); iOrifice++;
             Orifice.Add(new TOrifice() { Dv = Dv * 0.001 });
             Links.Add(Orifice[Orifice.Count - 1]);
         }
@@ -1076,7 +1076,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddPump(double a0, double a1, double a2, double a3)
         {
-            iElement.Add(iPump); idElement.Add(3); iPump++;
+            iElement.Add(iPump); idElement.Add(TType.Pump); iPump++;
             Pump.Add(new TPump() { a0 = a0, a1 = a1, a2 = a2, a3 = a3 });
             Links.Add(Pump[Pump.Count - 1]);
         }
@@ -1084,7 +1084,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddComp(double a0, double a1, double a2, double a3)
         {
-            iElement.Add(iComp); idElement.Add(4); iComp++;
+            iElement.Add(iComp); idElement.Add(TType.Comp); iComp++;
             Comp.Add(new TComp() { a0 = a0, a1 = a1, a2 = a2, a3 = a3 });
             Links.Add(Comp[Comp.Count - 1]);
         }
@@ -1092,7 +1092,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public void AddLink(object id)
         {
-            iElement.Add(iLinkUnknown); idElement.Add(0); iLinkUnknown++;
+            iElement.Add(iLinkUnknown); idElement.Add(TType.LinkUnknown); iLinkUnknown++;
             LinkUnknown.Add(new TLinkUnknown() { o = id });
             Links.Add(LinkUnknown[LinkUnknown.Count - 1]);
         }
@@ -1103,8 +1103,8 @@ namespace CModel
             // A heater takes two global link slots with type codes 7 and -7, but only one set of
             // heater data. Both slots point to the same index iHeater, and both Links entries
             // are the Heater object.
-            iElement.Add(iHeater); idElement.Add(7); //Первая часть нагревателя - ТРУБЫ вход
-            iElement.Add(iHeater); idElement.Add(-7);//Вторая часть нагревателя - ТРУБЫ выход
+            iElement.Add(iHeater); idElement.Add(TType.Heater); //Первая часть нагревателя - ТРУБЫ вход
+            iElement.Add(iHeater); idElement.Add(-TType.Heater);//Вторая часть нагревателя - ТРУБЫ выход
             Links.Add(Heater); Links.Add(Heater);
             // The counter is advanced once after both slots have been added, so the two parts
             // share one index into the Heater lists.
@@ -1125,47 +1125,47 @@ namespace CModel
             Links.RemoveAt(_link_index);
             switch (TYPE_ELEMENT)
             {
-                case 1:
+                case TType.Pipe:
                     Pipe.RemoveAt(m);
                     iPipe--;
                     break;
-                case 5:
-                case 10:
+                case TType.LinkSimple:
+                case TType.PipeL:
                     LinkSimple.RemoveAt(m);
                     iLinkSimple--;
                     break;
-                case 2:
+                case TType.Valve:
                     Valve.RemoveAt(m);
                     iValve--;
                     break;
-                case 4:
+                case TType.Comp:
                     Comp.RemoveAt(m);
                     iComp--;
                     break;
-                case 3:
+                case TType.Pump:
                     Pump.RemoveAt(m);
                     iPump--;
                     break;
-                case 6:
+                case TType.Orifice:
                     Orifice.RemoveAt(m);
                     iOrifice--;
                     break;
-                case 8:
-                case 9:
-                case 12:
+                case TType.AVQ:
+                case TType.AVD:
+                case TType.AVS:
                     AV.RemoveAt(m);
                     iAV--;
                     break;
-                case 11:
+                case TType.AVUser:
                     AVUser.RemoveAt(m);
                     iAVUser--;
                     break;
-                case 0:
+                case TType.LinkUnknown:
                     LinkUnknown.RemoveAt(m);
                     iLinkUnknown--;
                     break;
-                case 7:
-                case -7:
+                case TType.Heater:
+                case -TType.Heater:
                     // A heater's two parts share one set of data, so the slot of its other part,
                     // just after the first part or just before the second, goes with it.
                     Heater.dn.RemoveAt(m);
@@ -1173,7 +1173,7 @@ namespace CModel
                     Heater.th.RemoveAt(m);
                     Heater.n.RemoveAt(m);
                     iHeater--;
-                    if (TYPE_ELEMENT == -7) _link_index--;
+                    if (TYPE_ELEMENT == -TType.Heater) _link_index--;
                     Links.RemoveAt(_link_index);
                     iElement.RemoveAt(_link_index);
                     idElement.RemoveAt(_link_index);
@@ -1195,9 +1195,9 @@ namespace CModel
         // Types 5 and 10 share LinkSimple, 8, 9 and 12 share AV, and 7 and -7 the Heater lists.
         private int TypedList(int type)
         {
-            if (type == 10) return 5;
-            if (type == -7) return 7;
-            if (type == 9 || type == 12) return 8;
+            if (type == TType.PipeL) return TType.LinkSimple;
+            if (type == -TType.Heater) return TType.Heater;
+            if (type == TType.AVD || type == TType.AVS) return TType.AVQ;
             return type;
         }
 
@@ -1234,7 +1234,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public double Y(double x)
         {
-            if (TYPE_ELEMENT == 1)
+            if (TYPE_ELEMENT == TType.Pipe)
             {
                 if (x == 0) return 0;
                 switch (formula)
@@ -1264,21 +1264,21 @@ namespace CModel
                         return S(0) * pow(V(x), 1.8518518518518516) * sign(x);
                 }
             }
-            if (TYPE_ELEMENT == 6) return S(0) * x * abs(x);
-            if (abs(TYPE_ELEMENT) == 7) return S(0) * x * abs(x);
-            if (TYPE_ELEMENT == 5) return S(0) * x * abs(x) - LinkSimple[m].H;
-            if (TYPE_ELEMENT == 10) return S(0) * x;
-            if (TYPE_ELEMENT == 2)
+            if (TYPE_ELEMENT == TType.Orifice) return S(0) * x * abs(x);
+            if (abs(TYPE_ELEMENT) == TType.Heater) return S(0) * x * abs(x);
+            if (TYPE_ELEMENT == TType.LinkSimple) return S(0) * x * abs(x) - LinkSimple[m].H;
+            if (TYPE_ELEMENT == TType.PipeL) return S(0) * x;
+            if (TYPE_ELEMENT == TType.Valve)
             {
                 if (x == 0) return 0;
                 return S(0) * V(x) * V(x) * sign(x);
             }
-            if (TYPE_ELEMENT == 8 || TYPE_ELEMENT == 9 || TYPE_ELEMENT == 12 || TYPE_ELEMENT == 11) return S(0) * x * abs(x);
+            if (TYPE_ELEMENT == TType.AVQ || TYPE_ELEMENT == TType.AVD || TYPE_ELEMENT == TType.AVS || TYPE_ELEMENT == TType.AVUser) return S(0) * x * abs(x);
             // The pump returns a rise in head: the shutoff head a0 plus the curve terms from S.
-            if (TYPE_ELEMENT == 3) return Pump[m].a0 + S(x);
+            if (TYPE_ELEMENT == TType.Pump) return Pump[m].a0 + S(x);
             // The compressor drop a2 x|x| is offset by the shutoff term a0.
-            if (TYPE_ELEMENT == 4) return Comp[m].a2 * x * abs(x) - Comp[m].a0;
-            if (TYPE_ELEMENT == 0) return AddonDbl(x, "Y");
+            if (TYPE_ELEMENT == TType.Comp) return Comp[m].a2 * x * abs(x) - Comp[m].a0;
+            if (TYPE_ELEMENT == TType.LinkUnknown) return AddonDbl(x, "Y");
             return 0;
         }
 
@@ -1373,7 +1373,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public double X(double y)
         {
-            if (TYPE_ELEMENT == 1)
+            if (TYPE_ELEMENT == TType.Pipe)
             {
                 // Zero head always gives zero flow. This avoids dividing by y in the
                 // relative-residual check below.
@@ -1500,15 +1500,15 @@ namespace CModel
                 }
             }
 
-            if (TYPE_ELEMENT == 0) return AddonDbl(y, "X");
-            if (TYPE_ELEMENT == 6) return sqrt(abs(y / S(0))) * sign(y);
-            if (abs(TYPE_ELEMENT) == 7) return sqrt(abs(y / S(0))) * sign(y);
+            if (TYPE_ELEMENT == TType.LinkUnknown) return AddonDbl(y, "X");
+            if (TYPE_ELEMENT == TType.Orifice) return sqrt(abs(y / S(0))) * sign(y);
+            if (abs(TYPE_ELEMENT) == TType.Heater) return sqrt(abs(y / S(0))) * sign(y);
             // Type 5 carries a fixed head H, which is added back to y before inverting s·x|x|.
             // This matches Y, which subtracts H.
-            if (TYPE_ELEMENT == 5) return sqrt(abs(y + LinkSimple[m].H) / S(0)) * sign(y + LinkSimple[m].H);
-            if (TYPE_ELEMENT == 10) return y / S(0);
-            if (TYPE_ELEMENT == 2) return Xv(sqrt(abs(y / S(0))) * sign(y));
-            if (TYPE_ELEMENT == 8)
+            if (TYPE_ELEMENT == TType.LinkSimple) return sqrt(abs(y + LinkSimple[m].H) / S(0)) * sign(y + LinkSimple[m].H);
+            if (TYPE_ELEMENT == TType.PipeL) return y / S(0);
+            if (TYPE_ELEMENT == TType.Valve) return Xv(sqrt(abs(y / S(0))) * sign(y));
+            if (TYPE_ELEMENT == TType.AVQ)
             {
                 double u1 = AV[m].u;
                 // Flow regulator: when the head needed to pass flow u through the current s is
@@ -1518,7 +1518,7 @@ namespace CModel
                 else return sqrt(abs(y) / S(0)) * sign(y);
             }
 
-            if (TYPE_ELEMENT == 11)
+            if (TYPE_ELEMENT == TType.AVUser)
             {
                 double u1 = AVUser[m].u;
                 // For type 11, the flow is always the set value u, whatever y is.
@@ -1526,10 +1526,10 @@ namespace CModel
 
             }
 
-            if (TYPE_ELEMENT == 9 || TYPE_ELEMENT == 12) return sqrt(abs(y) / S(0)) * sign(y);
+            if (TYPE_ELEMENT == TType.AVD || TYPE_ELEMENT == TType.AVS) return sqrt(abs(y) / S(0)) * sign(y);
 
             // Насос
-            if (TYPE_ELEMENT == 3)
+            if (TYPE_ELEMENT == TType.Pump)
                 if (Pump[m].a3 != 0)
                 {
                     // Cubic pump curve: Newton iteration starting at x = 1, with one
@@ -1654,7 +1654,7 @@ namespace CModel
         public double f(double x)
         {
             // Аддоны
-            if (TYPE_ELEMENT == 0) return AddonDbl(x, "F");
+            if (TYPE_ELEMENT == TType.LinkUnknown) return AddonDbl(x, "F");
 
             // Zero flow gives a zero derivative for every type except addons, so a Newton step
             // started at x = 0 divides by zero.
@@ -1667,12 +1667,12 @@ namespace CModel
             x = abs(x);
             double v = V(x);
 
-            if (TYPE_ELEMENT == 6) return 2 * S(0) * abs(x);
-            if (abs(TYPE_ELEMENT) == 7) return 2 * S(0) * abs(x);
-            if (TYPE_ELEMENT == 5) return 2 * S(0) * abs(x);
-            if (TYPE_ELEMENT == 10) return S(0);
+            if (TYPE_ELEMENT == TType.Orifice) return 2 * S(0) * abs(x);
+            if (abs(TYPE_ELEMENT) == TType.Heater) return 2 * S(0) * abs(x);
+            if (TYPE_ELEMENT == TType.LinkSimple) return 2 * S(0) * abs(x);
+            if (TYPE_ELEMENT == TType.PipeL) return S(0);
 
-            if (TYPE_ELEMENT == 1)
+            if (TYPE_ELEMENT == TType.Pipe)
             {
                 if (formula == 100) return -0.04 * Pipe[m].L * V(1) / (2 * g * x * abs(x));
 
@@ -1806,11 +1806,11 @@ namespace CModel
                         return (2 * S(x) + y * v) * v * V(1);
                 }
             }
-            if (TYPE_ELEMENT == 2)
+            if (TYPE_ELEMENT == TType.Valve)
             {
                 return 2 * S(0) * v * V(1);
             }
-            if (TYPE_ELEMENT == 3)
+            if (TYPE_ELEMENT == TType.Pump)
             {
                 if (Units == TUnits.Pressure)
                 {
@@ -1820,18 +1820,18 @@ namespace CModel
                 else
                     return Pump[m].a1 + 2 * Pump[m].a2 * abs(x) + 3 * Pump[m].a3 * x * abs(x);
             }
-            if (TYPE_ELEMENT == 4)
+            if (TYPE_ELEMENT == TType.Comp)
                 return 2 * S(0) * abs(x);
 
-            if (TYPE_ELEMENT == 8)
+            if (TYPE_ELEMENT == TType.AVQ)
                 if (abs(x) < AV[m].u || !isEnabledAV) return 2 * S(0) * abs(x);
                 else return 0;
 
-            if (TYPE_ELEMENT == 11)
+            if (TYPE_ELEMENT == TType.AVUser)
                 if (abs(x) < AVUser[m].u) return 2 * S(0) * abs(x);
                 else return 0;
 
-            if (TYPE_ELEMENT == 9 || TYPE_ELEMENT == 12) return 2 * S(0) * abs(x);
+            if (TYPE_ELEMENT == TType.AVD || TYPE_ELEMENT == TType.AVS) return 2 * S(0) * abs(x);
 
             return y;
         }
@@ -1993,13 +1993,13 @@ namespace CModel
             double e = 0;
 
             // открытый и закрытый трубопроводы, а также акведук, гаситель и редуцир. клапан
-            if (TYPE_ELEMENT == 1 || TYPE_ELEMENT == 5 || TYPE_ELEMENT == 2 || TYPE_ELEMENT == 3)
+            if (TYPE_ELEMENT == TType.Pipe || TYPE_ELEMENT == TType.LinkSimple || TYPE_ELEMENT == TType.Valve || TYPE_ELEMENT == TType.Pump)
             {
                 e = -f(x); // наложение сил
             }
 
             // Pk = 0 //////////////////////////////////////////////////////////////////////////////////////////
-            if (TYPE_ELEMENT == 4)
+            if (TYPE_ELEMENT == TType.Comp)
             {
                 double a2 = Comp[m].a2;
                 double a1 = Comp[m].a1;
@@ -2020,14 +2020,14 @@ namespace CModel
             double e = 0;
 
             // открытый и закрытый трубопроводы, а также акведук, гаситель и редуцир. клапан
-            if (TYPE_ELEMENT == 1 || TYPE_ELEMENT == 5 || TYPE_ELEMENT == 2 || TYPE_ELEMENT == 3)
+            if (TYPE_ELEMENT == TType.Pipe || TYPE_ELEMENT == TType.LinkSimple || TYPE_ELEMENT == TType.Valve || TYPE_ELEMENT == TType.Pump)
                 if (formula == 7 || formula == 11)
                     e = 2 * abs(pn);
                 else
                     e = 1;
 
             // Pk = 0 //////////////////////////////////////////////////////////////////////////////////////////
-            if (TYPE_ELEMENT == 4)
+            if (TYPE_ELEMENT == TType.Comp)
             {
                 double a2 = Comp[m].a2;
                 double a1 = Comp[m].a1;
@@ -2049,7 +2049,7 @@ namespace CModel
             double e = 0;
 
             // открытый и закрытый трубопроводы, а также акведук, гаситель и редуцир. клапан
-            if (TYPE_ELEMENT == 1 || TYPE_ELEMENT == 5 || TYPE_ELEMENT == 2 || TYPE_ELEMENT == 3)
+            if (TYPE_ELEMENT == TType.Pipe || TYPE_ELEMENT == TType.LinkSimple || TYPE_ELEMENT == TType.Valve || TYPE_ELEMENT == TType.Pump)
                 if (formula == 7 || formula == 11)
                     e = -2 * abs(pk); // наложение сил
                 else
@@ -2057,7 +2057,7 @@ namespace CModel
 
 
             // Pk = 0 //////////////////////////////////////////////////////////////////////////////////////////
-            if (TYPE_ELEMENT == 4)
+            if (TYPE_ELEMENT == TType.Comp)
             {
                 e = -2 * abs(pk);
             }
@@ -2093,7 +2093,7 @@ namespace CModel
         [System.Runtime.InteropServices.ComVisible(true)]
         public double La(double x)
         {
-            if (TYPE_ELEMENT != 1) return 0;
+            if (TYPE_ELEMENT != TType.Pipe) return 0;
 
             double d = Pipe[m].dv;
             byte st = Pipe[m].st;
