@@ -415,9 +415,9 @@ namespace CModel
         {
             TYPE_ELEMENT = TType.LinkUnknown;
             error = "";
-            formula = 1;
-            formulaComp = 0;
-            heat_formula = 0;
+            formula = TFormula.Shevelev;
+            formulaComp = TFormula.SimpleComp;
+            heat_formula = TFormula.NormativeHeat;
             m = 0;
             g = 9.80665;
             lim = 10;
@@ -674,7 +674,7 @@ namespace CModel
                         // are given the same resistance.
                         double TArr = ((T / (r1 + r3) + T2 / (r1 + r3) + t.tSoil / (r3 + r4)) / (1 / (r1 + r3) + 1 / (r1 + r3) + 1 / (r3 + r4)));
                         Pipe[m].qh = (T - TArr) / (r1 + r3);
-                        if (HeatFormula == 2)
+                        if (HeatFormula == TFormula.ShuhovMethod)
                         {
                             double R = 1 / (r1 + r3 + r4);
                             // HeatFormula 2 returns the exponential outlet temperature, which
@@ -695,7 +695,7 @@ namespace CModel
                         // into the supply pipe's loss.
                         double TArr = ((T - t.tSoil) * (r1 + r2) - (T2 - t.tSoil) * r3) / (Math.Pow(r1 + r2, 2) - Math.Pow(r3, 2));
                         Pipe[m].qh = TArr;
-                        if (HeatFormula == 2)
+                        if (HeatFormula == TFormula.ShuhovMethod)
                         {
                             double R = 1 / (r3 + r1 + r2);
                             return t.tSoil + (T - t.tSoil) * Math.Pow(Math.E, -R * Math.PI * Pipe[m].dv * Pipe[m].L / (x * C));
@@ -708,7 +708,7 @@ namespace CModel
                         double l1 = (t.laSkinA + t.laSkinB * T / 2) * t.isolCondition;
                         Pipe[m].qh = Math.PI * (T - t.tAir) / (Math.Log((du + 2 * t.th) / du) / (2 * l1) + 1 / (15 * (du + 2 * t.th)));
 
-                        if (HeatFormula == 2)
+                        if (HeatFormula == TFormula.ShuhovMethod)
                         {
                             double R = Math.PI / (Math.Log((du + 2 * t.th) / du) / (2 * l1) + 1 / (15 * (du + 2 * t.th)));
                             return t.tAir + (T - t.tAir) * Math.Pow(Math.E, -R * Math.PI * Pipe[m].dv * Pipe[m].L / (x * C));
@@ -746,13 +746,13 @@ namespace CModel
 
                 switch (formula)
                 {
-                    case 1:
-                    case 3:
-                    case 4:
-                    case 5:
-                    case 8:
-                    case 10:
-                    case 13:
+                    case TFormula.Shevelev:
+                    case TFormula.KolbrukWhite:
+                    case TFormula.Altshul:
+                    case TFormula.Shifrinson:
+                    case TFormula.PrandtlNikuradze:
+                    case TFormula.Blazius:
+                    case TFormula.Churchill:
                         // For these formulas S is the Darcy–Weisbach coefficient in head per
                         // velocity squared, λL/(2gd). Local losses kms and the mse share of the
                         // length are added on top. Y multiplies the result by V².
@@ -770,10 +770,10 @@ namespace CModel
 
                         return s;
 
-                    case 2:
+                    case TFormula.Shevelev2:
                         return La(x) * Pipe[m].L;
 
-                    case 6:
+                    case TFormula.GasLow:
                         double g2 = g * 1000;
                         d *= 100;
                         if (Re(x) <= 2000)
@@ -782,7 +782,7 @@ namespace CModel
                             return 0.516 / (Math.Pow(d, 5.333) * Math.Pow(nu, 0.333)) * ro * Pipe[m].L / g2;
                         return 69 * Math.Pow(0.01 / d + (1922 * nu * d) / (abs(x) / ro * 3600), 0.25) / Math.Pow(d, 5) * ro * Pipe[m].L / g2;
 
-                    case 7:
+                    case TFormula.GasHigh:
                         d *= 100;
                         double g1 = Units == TUnits.Head ? 1000 * g : 1;
                         double k3 = 0;
@@ -800,7 +800,7 @@ namespace CModel
 
                         return s;
 
-                    case 9:
+                    case TFormula.HazenWilliams:
                         return Math.Pow(1 / (0.849 * La(0) * Math.Pow(d / 4, 0.63)), 1.8518518518518516) * Pipe[m].L +
                                Pipe[m].kms / (2 * g);
                 }
@@ -926,7 +926,7 @@ namespace CModel
             {
                 double a2 = Comp[m].a2;
                 double a0 = Comp[m].a0;
-                if (formulaComp == 0)
+                if (formulaComp == TFormula.SimpleComp)
                 {
                     y = a2 * x * abs(x) - (a0 * pn * abs(pn) - pn * abs(pn));
                 }
@@ -948,7 +948,7 @@ namespace CModel
                 // Formulas 7 and 11 treat the pressure drop as a difference of squares, p|p|.
                 // Otherwise the linear difference is used. dudpn and dudpk use the matching
                 // derivatives.
-                if (formula == 7 || formula == 11)
+                if (formula == TFormula.GasHigh || formula == TFormula.P2_SXX)
                     Py = pn * abs(pn) - pk * abs(pk);
                 else
                     Py = pn - pk;
@@ -962,14 +962,14 @@ namespace CModel
                 double a2 = Comp[m].a2;
                 double a1 = Comp[m].a1;
                 double a0 = Comp[m].a0;
-                if (formulaComp == 0)
+                if (formulaComp == TFormula.SimpleComp)
                 {
                     double y = (a0 * pn * abs(pn) - pk * abs(pk)) / a2;
                     // Compressor: the flow is found from a0 pn|pn| - pk|pk| = a2 x|x|. The signed
                     // square root keeps reverse flow negative.
                     x = sqrt(abs(y)) * sign(y);
                 }
-                if (formulaComp == 1)
+                if (formulaComp == TFormula.ModernComp)
                 {
                     double y = (a0 + pow(a1, 2) / (4 * a2)) * pn * abs(pn) - pk * abs(pk);
                     double b = a1 / (2 * a2) * pn;
@@ -1239,28 +1239,28 @@ namespace CModel
                 if (x == 0) return 0;
                 switch (formula)
                 {
-                    case 1:
-                    case 3:
-                    case 4:
-                    case 5:
-                    case 8:
-                    case 10:
-                    case 13:
+                    case TFormula.Shevelev:
+                    case TFormula.KolbrukWhite:
+                    case TFormula.Altshul:
+                    case TFormula.Shifrinson:
+                    case TFormula.PrandtlNikuradze:
+                    case TFormula.Blazius:
+                    case TFormula.Churchill:
                         // Head loss for velocity-based formulas, S·v², signed with the flow
                         // direction.
                         return S(x) * V(x) * V(x) * sign(x);
-                    case 2:
+                    case TFormula.Shevelev2:
                         return S(x) * x / ro * abs(x) / ro;
-                    case 6:
+                    case TFormula.GasLow:
                         double y = 0;
                         if (Re(x) <= 2000) y = S(x) * x / ro * 3600;
                         else if (Re(x) > 2000 && Re(x) <= 4000) y = S(x) * pow(abs(x) / ro * 3600, 2.333) * sign(x);
                         else if (Re(x) > 4000) y = S(x) * x / ro * 3600 * abs(x) / ro * 3600;
                         return y;
-                    case 7:
+                    case TFormula.GasHigh:
                         double q = x / ro * 3600;
                         return S(x) * q * abs(q);
-                    case 9:
+                    case TFormula.HazenWilliams:
                         return S(0) * pow(V(x), 1.8518518518518516) * sign(x);
                 }
             }
@@ -1378,15 +1378,15 @@ namespace CModel
                 // Zero head always gives zero flow. This avoids dividing by y in the
                 // relative-residual check below.
                 if (y == 0) return 0;
-                else if (formula == 5)
+                else if (formula == TFormula.Shifrinson)
                     return Xv(sqrt(abs(y) / S(0))) * sign(y);
-                else if (formula == 9)
+                else if (formula == TFormula.HazenWilliams)
                     return Xv(pow(abs(y) / S(0), 0.54)) * sign(y);
                 else
                 {
                     // 1. Начальное приближение ///////////////////////////////////////
-                    if (formula == 1 || formula == 3 || formula == 4 || formula == 6 || formula == 7
-                        || formula == 8 || formula == 10 || formula == 13)
+                    if (formula == TFormula.Shevelev || formula == TFormula.KolbrukWhite || formula == TFormula.Altshul || formula == TFormula.GasLow || formula == TFormula.GasHigh
+                        || formula == TFormula.PrandtlNikuradze || formula == TFormula.Blazius || formula == TFormula.Churchill)
                         if (x == 0)
                         {
                             // First guess: velocity from Darcy–Weisbach with λ = 0.01, v =
@@ -1398,7 +1398,7 @@ namespace CModel
                         }
 
                     // Формула Зеленко
-                    if (formula == 2)
+                    if (formula == TFormula.Shevelev2)
                         if (x == 0) x = Xv(1);
 
                     if (Protocol) WriteLine("Начальное приближение x0=" + x);
@@ -1427,21 +1427,21 @@ namespace CModel
                             // head is inverted for it. The following lines undo the power law and
                             // unit scaling that match each formula in Y.
                             double w0 = y / S(x);
-                            if (formula == 1 || formula == 2 || formula == 3 || formula == 4 ||
-                                formula == 8 || formula == 10 || formula == 13 ||
-                                (formula == 6 && Re(x) > 4000) || formula == 7)
+                            if (formula == TFormula.Shevelev || formula == TFormula.Shevelev2 || formula == TFormula.KolbrukWhite || formula == TFormula.Altshul ||
+                                formula == TFormula.PrandtlNikuradze || formula == TFormula.Blazius || formula == TFormula.Churchill ||
+                                (formula == TFormula.GasLow && Re(x) > 4000) || formula == TFormula.GasHigh)
                                 w0 = sqrt(abs(w0)) * sign(y);
 
-                            if (formula == 6 && Re(x) >= 2000 && Re(x) <= 4000)
+                            if (formula == TFormula.GasLow && Re(x) >= 2000 && Re(x) <= 4000)
                                 w0 = pow(abs(w0), 1 / 2.333) * sign(y);
 
-                            if (formula == 1 || formula == 3 || formula == 4 || formula == 8 || formula == 10 || formula == 13)
+                            if (formula == TFormula.Shevelev || formula == TFormula.KolbrukWhite || formula == TFormula.Altshul || formula == TFormula.PrandtlNikuradze || formula == TFormula.Blazius || formula == TFormula.Churchill)
                                 w0 = Xv(w0);
 
-                            if (formula == 2)
+                            if (formula == TFormula.Shevelev2)
                                 w0 *= ro;
 
-                            if (formula == 6 || formula == 7)
+                            if (formula == TFormula.GasLow || formula == TFormula.GasHigh)
                                 w0 = w0 * ro / 3600;
 
                             w.Add(x - w0);
@@ -1684,7 +1684,7 @@ namespace CModel
 
                 switch (formula)
                 {
-                    case 1:
+                    case TFormula.Shevelev:
                         if (cover == 1 || cover == 4) y = -0.0004180871559 * L / pow(dv, 1.19) / pow(1 + 3.51 / v, 0.81) / (v * v);
                         if (cover == 2 || cover == 3) y = -0.0001548134557 * L / pow(dv * v, 1.226);
                         if (cover == 0)
@@ -1712,7 +1712,7 @@ namespace CModel
                         // coefficient's velocity slope, dS/dv.
                         return (2 * S(x) + y * v) * v * V(1);
 
-                    case 2:
+                    case TFormula.Shevelev2:
                         x /= ro;
                         if (cover == 1 || cover == 4) y = 0.0031228000000000002 * Math.Pow(x, 0.85) / Math.Pow(dv, 4.89);
                         if (cover == 2 || cover == 3) y = 0.002183 * Math.Pow(x, 0.85) / Math.Pow(dv, 4.89);
@@ -1736,19 +1736,19 @@ namespace CModel
                         y = y * L / ro;
                         return y;
 
-                    case 3:
+                    case TFormula.KolbrukWhite:
                         double p = 5.62124353 + pow(Re(x), -0.9) + 0.27 * ke / dv;
                         y = 2.529559588 * pow(log(10), 2) / (pow(log(p), 3) * p * pow(Re(x), 1.9));
                         return 2 * S(x) * v * V(1) + y * v * v * V(1);
 
-                    case 4:
+                    case TFormula.Altshul:
                         y = -1.87 * nu / (pow(ke / dv + 68 / abs(Re(x)), 0.75) * abs(v) * v * dv);
                         return (2 * S(x) + y * v) * v * V(1);
 
-                    case 5:
+                    case TFormula.Shifrinson:
                         return 2 * S(x) * v * V(1);
 
-                    case 6:
+                    case TFormula.GasLow:
                         dv *= 100;
                         if (Re(x) <= 2000)
                             y = 1.132e+06 / Math.Pow(dv, 4) * nu * ro * L;
@@ -1768,7 +1768,7 @@ namespace CModel
                         y = y / 9806.65 / ro * 3600;
                         break;
 
-                    case 7:
+                    case TFormula.GasHigh:
                         dv *= 100;
                         double k3 = 0;
                         if (st == 6 || st == 7 || st == 8 || st == 9 || st == 18 || st == 19 || cover == 2)
@@ -1785,17 +1785,17 @@ namespace CModel
                         r = r / ro * 3600;
                         return r;
 
-                    case 8:
+                    case TFormula.PrandtlNikuradze:
                         return 2 * S(x) * v * V(1);
 
-                    case 9:
+                    case TFormula.HazenWilliams:
                         return 1.8518518518518516 * S(0) * Math.Pow(v, 0.8518518518518516) * V(1);
 
-                    case 10:
+                    case TFormula.Blazius:
                         y = -0.791 / Math.Pow(Re(x), 1.25);
                         return 2 * S(x) * v * V(1) + y * v * v * V(1);
 
-                    case 13:
+                    case TFormula.Churchill:
                         double c1 = 6.8719476736e+10 * pow(nu / V(x) / dv, 12);
                         double wc = 5.762198778 * pow(nu / V(x) / dv, 0.9) + 0.27 * ke / dv;
                         double c2 = 1.7639347e+06 * pow(ln(1 / wc), 16) + 1.549020019506048e+73 * pow(nu / V(x) / dv, 16);
@@ -2003,9 +2003,9 @@ namespace CModel
             {
                 double a2 = Comp[m].a2;
                 double a1 = Comp[m].a1;
-                if (formulaComp == 0) e = -2 * a2 * abs(x);
+                if (formulaComp == TFormula.SimpleComp) e = -2 * a2 * abs(x);
 
-                if (formulaComp == 1) e = -2 * a2 * abs(x - a1 * pn / (2 * a2));
+                if (formulaComp == TFormula.ModernComp) e = -2 * a2 * abs(x - a1 * pn / (2 * a2));
             }
             // Pk = 0 //////////////////////////////////////////////////////////////////////////////////////////
 
@@ -2021,7 +2021,7 @@ namespace CModel
 
             // открытый и закрытый трубопроводы, а также акведук, гаситель и редуцир. клапан
             if (TYPE_ELEMENT == TType.Pipe || TYPE_ELEMENT == TType.LinkSimple || TYPE_ELEMENT == TType.Valve || TYPE_ELEMENT == TType.Pump)
-                if (formula == 7 || formula == 11)
+                if (formula == TFormula.GasHigh || formula == TFormula.P2_SXX)
                     e = 2 * abs(pn);
                 else
                     e = 1;
@@ -2032,9 +2032,9 @@ namespace CModel
                 double a2 = Comp[m].a2;
                 double a1 = Comp[m].a1;
                 double a0 = Comp[m].a0;
-                if (formulaComp == 0) e = 2 * a0 * abs(pn);
+                if (formulaComp == TFormula.SimpleComp) e = 2 * a0 * abs(pn);
 
-                if (formulaComp == 1) e = 2 * abs(pn) * (a0 + pow(a1, 2) / (4 * a2)) - a2 * abs(x - a1 * pn / (2 * a2));
+                if (formulaComp == TFormula.ModernComp) e = 2 * abs(pn) * (a0 + pow(a1, 2) / (4 * a2)) - a2 * abs(x - a1 * pn / (2 * a2));
             }
             // Pk = 0 //////////////////////////////////////////////////////////////////////////////////////////
 
@@ -2050,7 +2050,7 @@ namespace CModel
 
             // открытый и закрытый трубопроводы, а также акведук, гаситель и редуцир. клапан
             if (TYPE_ELEMENT == TType.Pipe || TYPE_ELEMENT == TType.LinkSimple || TYPE_ELEMENT == TType.Valve || TYPE_ELEMENT == TType.Pump)
-                if (formula == 7 || formula == 11)
+                if (formula == TFormula.GasHigh || formula == TFormula.P2_SXX)
                     e = -2 * abs(pk); // наложение сил
                 else
                     e = -1; // наложение сил
@@ -2103,7 +2103,7 @@ namespace CModel
 
             switch (formula)
             {
-                case 1:
+                case TFormula.Shevelev:
                     if (x == 0) return 0;
                     if (cover == 1) return 0.01574 * Math.Pow((1 + 3.51 / v) / d, 0.19);
                     if (cover == 4) return 0.01385 * Math.Pow((1 + 3.51 / v) / d, 0.19);
@@ -2131,7 +2131,7 @@ namespace CModel
                     }
                     break;
 
-                case 2:
+                case TFormula.Shevelev2:
                     if (x == 0) return 0;
                     // Old pipes lose 1 mm of bore in formula 2, but only when the bore is above 1
                     // mm.
@@ -2155,18 +2155,18 @@ namespace CModel
                     }
                     break;
 
-                case 3:
+                case TFormula.KolbrukWhite:
                     // Colebrook-type explicit λ. It uses ke in metres, from the ke property, and
                     // returns 0 at zero flow to avoid Re = 0.
                     return x == 0 ? 0 : pow(-2 * log(pow(6.81 / Re(x), 0.9) + 0.27 * ke / d), -2);
 
-                case 4:
+                case TFormula.Altshul:
                     return x == 0 ? 0 : 0.11 * pow(ke / d + 68 / Re(x), 0.25);
 
-                case 5:
+                case TFormula.Shifrinson:
                     return 0.11 * pow(ke / d, 0.25);
 
-                case 9:
+                case TFormula.HazenWilliams:
                     // Formula 9 returns a Hazen–Williams coefficient C, not a friction factor. S
                     // raises it to the 1.852 power.
                     if (st == 20 || st == 21) return 150;
@@ -2199,13 +2199,13 @@ namespace CModel
                     }
                     break;
 
-                case 8:
+                case TFormula.PrandtlNikuradze:
                     return pow(1.14 + 2 * log(d / ke), -2);
 
-                case 10:
+                case TFormula.Blazius:
                     return x == 0 ? 0 : 0.3164 / pow(Re(x), 0.25);
 
-                case 13:
+                case TFormula.Churchill:
                     // The 16th and 12th powers blend the laminar and turbulent laws into one
                     // smooth λ over all Re. For this case only, zero flow gives Re = 0 and
                     // infinite terms.
