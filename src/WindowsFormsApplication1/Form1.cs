@@ -129,43 +129,40 @@ namespace WindowsFormsApplication1
                         // Discharge_KilloPerSec unit the model works in. Temperature is passed
                         // because this conversion depends on it.
                         Q = dim0.Any2Any(Q, dim0.CurrentDimDischarge, dim0.Discharge_KilloPerSec, t);
-                        // The variable h holds the value shown in textBoxV, and v holds the value
-                        // shown in textBoxh. The names are swapped relative to the boxes they
-                        // feed.
-                        h = model.V(Q);
-                        this.textBoxV.Text = (Math.Round(h, 5)).ToString();
+                        v = model.V(Q);
+                        this.textBoxV.Text = (Math.Round(v, 5)).ToString();
 
-                        // A zero flow leaves v at 0 and skips the call to Y.
-                        if (Q != 0) v = model.Y(Q);
+                        // A zero flow leaves h at 0 and skips the call to Y.
+                        if (Q != 0) h = model.Y(Q);
                         // Results leave the model in metres of water and are converted to the unit
                         // chosen for display.
-                        this.textBoxh.Text = (Math.Round(dim0.Any2Any(v, dim0.Pressure_MetreH2O, dim0.CurrentDimPressure), 5)).ToString();
+                        this.textBoxh.Text = (Math.Round(dim0.Any2Any(h, dim0.Pressure_MetreH2O, dim0.CurrentDimPressure), 5)).ToString();
 
                     }
                     else { this.textBoxh.Text = "Ошибка"; this.textBoxV.Text = "Ошибка"; }
 
                 else if (radioButtonV.Checked)
-                    if (convert.tryToDbl(textBoxV.Text, out h))
+                    if (convert.tryToDbl(textBoxV.Text, out v))
                     {
-                        Q = model.Xv(h);
-                        if (Q != 0) v = model.Y(Q);
+                        Q = model.Xv(v);
+                        if (Q != 0) h = model.Y(Q);
 
                         this.textBoxQ.Text = (Math.Round(dim0.Any2Any(Q, dim0.Discharge_KilloPerSec, dim0.CurrentDimDischarge, t), 5)).ToString();
-                        this.textBoxh.Text = (Math.Round(dim0.Any2Any(v, dim0.Pressure_MetreH2O, dim0.CurrentDimPressure), 5)).ToString();
+                        this.textBoxh.Text = (Math.Round(dim0.Any2Any(h, dim0.Pressure_MetreH2O, dim0.CurrentDimPressure), 5)).ToString();
                     }
                     else { this.textBoxQ.Text = "Ошибка"; this.textBoxh.Text = "Ошибка"; }
 
 
                 else if (radioButtonh.Checked)
-                    if (convert.tryToDbl(textBoxh.Text, out v))
+                    if (convert.tryToDbl(textBoxh.Text, out h))
                     {
-                        v = dim0.Any2Any(v, dim0.CurrentDimPressure, dim0.Pressure_MetreH2O,t);
+                        h = dim0.Any2Any(h, dim0.CurrentDimPressure, dim0.Pressure_MetreH2O,t);
                         // A zero value leaves Q at 0. Q is still passed on to V below.
-                        if (v != 0) Q = model.X(v);
+                        if (h != 0) Q = model.X(h);
                         this.textBoxQ.Text = (Math.Round(dim0.Any2Any(Q, dim0.Discharge_KilloPerSec, dim0.CurrentDimDischarge, t), 5)).ToString();
 
-                        h = model.V(Q);
-                        this.textBoxV.Text = (Math.Round(h, 5)).ToString();
+                        v = model.V(Q);
+                        this.textBoxV.Text = (Math.Round(v, 5)).ToString();
                     }
 
                     else { this.textBoxQ.Text = "Ошибка"; this.textBoxV.Text = "Ошибка"; }
