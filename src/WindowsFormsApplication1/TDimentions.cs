@@ -15,9 +15,9 @@ namespace WindowsFormsApplication1
         /// </summary>
         public double Any2Any(double number, string unitIn, string unitOut, double T = 10)
         {
-            var OBJ = new CModel.App();
-            OBJ.Temperature = T;
-            double ro = OBJ.Ro;
+            var model = new CModel.App();
+            model.Temperature = T;
+            double ro = model.Ro;
 
             // Order matters: each step rewrites unitIn, so the following checks carry the value on
             // to the pivot unit.
