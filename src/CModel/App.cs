@@ -693,8 +693,7 @@ namespace CModel
                         double r3 = Math.Log(Math.Sqrt(1 + Math.Pow(2 * t.H / t.axleSpacing, 2))) / (2 * Math.PI * t.laSoil);
                         // Two-pipe direct burial: the mutual resistance r3 couples the return pipe
                         // into the supply pipe's loss.
-                        double TArr = ((T - t.tSoil) * (r1 + r2) - (T2 - t.tSoil) * r3) / (Math.Pow(r1 + r2, 2) - Math.Pow(r3, 2));
-                        Pipe[m].qh = TArr;
+                        Pipe[m].qh = ((T - t.tSoil) * (r1 + r2) - (T2 - t.tSoil) * r3) / (Math.Pow(r1 + r2, 2) - Math.Pow(r3, 2));
                         if (HeatFormula == TFormula.ShuhovMethod)
                         {
                             double R = 1 / (r3 + r1 + r2);
@@ -1643,9 +1642,7 @@ namespace CModel
             if (e_formula == e_Jukovskii) fi = Math.PI / (Math.PI + 40 * d / Math.Tan(20 * d));
             if (e_formula == e_Altshul) fi = 0.6577551020408162;
             double k = 0.063;
-            double os34 = Math.Sqrt(1.0 / (1.0 + k));
-            double re = fi * os34;
-            return re;
+            return fi * Math.Sqrt(1.0 / (1.0 + k));
         }
         #endregion
 
