@@ -8,8 +8,6 @@ namespace CConvertTo
     [System.Runtime.InteropServices.ComVisibleAttribute(true)]
     public class App
     {
-        static Converter<double, string> c;
-        static Converter<decimal, string> j;
         //Эпсилон - ошибка сравнения
         public bool CompareDigit(double y, double x, double n) 
         {
@@ -193,10 +191,10 @@ namespace CConvertTo
             bool result = false;
             // Quotes are stripped first, so "\"true\"" reads as true; any unrecognised text gives
             // false.
-            string arm = str.Replace("\"", "");
-            if (arm == "True" || arm == "true" || arm == "1")
+            string text = str.Replace("\"", "");
+            if (text == "True" || text == "true" || text == "1")
                 result = true;
-            if (arm == "False" || arm == "false" || arm == "0")
+            if (text == "False" || text == "false" || text == "0")
                 result = false;
             return result;
         }
