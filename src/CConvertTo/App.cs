@@ -42,14 +42,14 @@ namespace CConvertTo
         {
             // Uses the current culture, so the output separator may not match what toDbl expects
             // on another machine.
-            return string.Join(separator, Array.ConvertAll<double, string>(input, new Converter<double, string>((double i) => { return i.ToString(); })));
+            return string.Join(separator, Array.ConvertAll(input, i => i.ToString()));
         }
         public string DecimalToString(decimal[] input, string separator)
         {
             // Null input gives an empty string, while DoubleToString would throw.
             if (input == null)
                 return "";
-            return string.Join(separator, Array.ConvertAll<decimal, string>(input, new Converter<decimal, string>((decimal i) => { return i.ToString(); })));
+            return string.Join(separator, Array.ConvertAll(input, i => i.ToString()));
         }
         public double[] StringToDouble(string[] input)
         {
