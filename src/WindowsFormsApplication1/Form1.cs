@@ -269,7 +269,7 @@ namespace WindowsFormsApplication1
 
         private void comboBoxHodim_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.textBoxHo.Text != "Ошибка") this.textBoxHo.Text = (Math.Round(dim0.Any2Any(convert.toDbl(this.textBoxHo.Text), dim1.CurrentDimPressure, this.comboBoxHodim.SelectedItem.ToString()), 5)).ToString();
+            if (this.textBoxHo.Text != "Ошибка") this.textBoxHo.Text = (Math.Round(dim1.Any2Any(convert.toDbl(this.textBoxHo.Text), dim1.CurrentDimPressure, this.comboBoxHodim.SelectedItem.ToString()), 5)).ToString();
             dim1.CurrentDimPressure = (sender as ComboBox).SelectedItem.ToString();
         }
 
