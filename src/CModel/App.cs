@@ -1448,7 +1448,7 @@ namespace CModel
                             u.Add(y - Y(x));
                         } // Метод простой итерации конец
 
-                        // 5. Метод бисекции
+                        // 5. Метод Ньютона
                         if (method == 2 || (method == 3 && iter > 1))
                         {
                             // Newton step: the residual is divided by the derivative f at the
@@ -1457,7 +1457,7 @@ namespace CModel
                             w.Add((y - Y(x)) / f(x));
                             x = x + w[w.Count - 1];
                             u.Add(y - Y(x));
-                        } // метод бисекции конец
+                        } // метод Ньютона конец
 
 
                        // The loop continues while both the last step and the last residual exceed
@@ -1560,12 +1560,12 @@ namespace CModel
                             u.Add(y - Y(x));
                         } // Метод простой итерации конец
 
-                        // 5. Метод бисекции
+                        // 5. Метод Ньютона
 
                         w.Add((y - Y(x)) / f(x));
                         x = x + w[w.Count - 1];
                         u.Add(y - Y(x));
-                        // метод бисекции конец
+                        // метод Ньютона конец
 
 
                         if (abs(w[w.Count - 1]) > e && abs(u[u.Count - 1]) > e) end = false;
